@@ -1,0 +1,387 @@
+using EADWebTeacherFacilitationSystem.Models;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using System.Data;
+using System.Data.Entity;
+using System.Web.Http;
+
+using MoreLinq;
+using System.ServiceModel.Channels;
+using System.IO;
+
+namespace EADWebTeacherFacilitationSystem.Controllers
+{
+    public class TeacherController : Controller
+    {
+        // GET: Teacher
+        public static String className;
+        public static int classID = -1;
+
+        public ActionResult Index()
+        {
+            return View();
+        }
+
+       // -----------------------------------------------------------Quiz Strating ---------------------------------------//
+
+        public ActionResult AddQuiz()
+        {
+            return View();
+
+        }
+
+        public ActionResult AddQuestion(Quiz q,String cName)
+        {
+            String className = cName;
+
+
+            TFSDataBaseEntities teacherDBEntities = new TFSDataBaseEntities();
+            int teacherID = ((int)Session["userID"]);
+            q.classID = teacherDBEntities.Classes.Where(x => (x.TeacherID == teacherID)).Where(x => (x.ClassName == className)).Select(x => x.ClassID).First();
+
+            teacherDBEntities.Quizs.Add(q);
+            teacherDBEntities.SaveChanges();
+            return View("Index");
+        }
+
+        public ActionResult ViewAllQuiz()
+        {
+            TFSDataBaseEntities teacherDBEntities = new TFSDataBaseEntities();
+
+            List<Quiz> quiz = teacherDBEntities.Quizs.Select(x => x).ToList();
+            return View(quiz);
+        }
+
+        // -----------------------------------------------------------Quiz End ---------------------------------------//
+        // -----------------------------------------------------------Students Starting---------------------------------------//
+
+        public ActionResult AddStudent()
+        {
+            return View();
+        }
+
+        public ActionResult AddNewStudent(String name, String password, String email, String phone, String address)
+        {
+
+            TFSDataBaseEntities dbEntities = new TFSDataBaseEntities();
+            User newUser = new User();
+
+            newUser.NameID = name;
+            newUser.Password = password;
+            newUser.Designation = "STUDENT";
+            newUser.EmailID = email;
+            newUser.PhoneNo = phone;
+            newUser.Address = address;
+
+           
+
+            dbEntities.Users.Add(newUser);
+            dbEntities.SaveChanges();
+
+            return RedirectToAction("Index");
+
+        }
+
+        public ActionResult ActivateStudent2(String cName)
+        {
+
+            className = cName;
+
+            List<User> students = new List<User>();
+            TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
+            int id = ((int)Session["userID"]);
+
+            int cID = tfsDataBaseEntities.Classes.Where(x => x.TeacherID == id).Where(x => x.ClassName == cName).Select(x => x.ClassID).First();
+
+            List<int> students2 = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == cID).Where(x => x.Status == "BLOCK").Select(x => x.StudentID).ToList();
+            foreach (var stu in students2)
+            {
+                students.Add(tfsDataBaseEntities.Users.Where(x => x.Id == stu).First());
+
+            }
+
+            return View(students);
+        }
+
+        public ActionResult ActivateStudnet3(int id)
+        {
+
+            TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
+            int teacherID = ((int)Session["userID"]);
+
+
+            int classID = tfsDataBaseEntities.Classes.Where(x => (x.ClassName == className)).Where(x => x.TeacherID == teacherID).Select(x => x.ClassID).First();
+
+            StudentClass stu3 = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == classID).Where(x => x.StudentID == id).First();
+
+            stu3.Status = "ACTIVE";
+            tfsDataBaseEntities.Entry(stu3).State = EntityState.Modified;
+            tfsDataBaseEntities.SaveChanges();
+
+            return RedirectToAction("ActivateStudent2", new { cName = className });
+        }
+
+        public ActionResult BlockStudent2(String cName)
+        {
+
+            className = cName;
+
+            List<User> students = new List<User>();
+            TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
+            int id = ((int)Session["userID"]);
+
+            int cID = tfsDataBaseEntities.Classes.Where(x => x.TeacherID == id).Where(x => x.ClassName == cName).Select(x => x.ClassID).First();
+
+            List<int> students2 = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == cID).Where(x => x.Status == "ACTIVE").Select(x => x.StudentID).ToList();
+            foreach (var stu in students2)
+            {
+                students.Add(tfsDataBaseEntities.Users.Where(x => x.Id == stu).First());
+
+            }
+
+            return View(students);
+        }
+
+        public ActionResult BlockStudent3(int id)
+        {
+
+            TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
+            int teacherID = ((int)Session["userID"]);
+
+
+            int classID = tfsDataBaseEntities.Classes.Where(x => (x.ClassName == className)).Where(x => x.TeacherID == teacherID).Select(x => x.ClassID).First();
+
+            StudentClass stu3 = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == classID).Where(x => x.StudentID == id).First();
+
+            stu3.Status = "BLOCK";
+            tfsDataBaseEntities.Entry(stu3).State = EntityState.Modified;
+            tfsDataBaseEntities.SaveChanges();
+
+            return RedirectToAction("BlockStudent2", new { cName = className });
+        }
+
+        public ActionResult ViewAllStudent()
+        {
+
+            TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
+            List<User> students = tfsDataBaseEntities.Users.Where(x => x.Designation.Equals("STUDENT")).ToList();
+
+            return View(students);
+        }
+
+        // -----------------------------------------------------------Students ENDS---------------------------------------//
+
+        //------------------------------------------------------------AnnouncementStarting ---------------------------//
+
+        public ActionResult PostAnnouncement()
+        {
+            return View();
+        }
+
+
+
+        public ActionResult AddAnnouncement(Announcement a, string cName)
+        {
+            String className = cName;
+            TFSDataBaseEntities aDB = new TFSDataBaseEntities();
+            int teacherID = ((int)Session["userID"]);
+            a.ClassID = aDB.Classes.Where(x => (x.TeacherID == teacherID)).Where(x => (x.ClassName == className)).Select(x => x.ClassID).First();
+            a.date = DateTime.Now;
+
+            a.teacherID = teacherID;
+
+            aDB.Announcements.Add(a);
+            aDB.SaveChanges();
+            return View("Index");
+        }
+
+        public ActionResult ViewAllAnnouncement()
+        {
+            TFSDataBaseEntities aDB = new TFSDataBaseEntities();
+            return View(aDB.Announcements.ToList());
+        }
+
+        public ActionResult EditAnnouncement(int id)
+        {
+            TFSDataBaseEntities aDB = new TFSDataBaseEntities();
+            Announcement announcement = aDB.Announcements.First(x => x.AnnouncementID == id);
+            return View(announcement);
+        }
+
+        public ActionResult SaveEditAnnouncement(Announcement a)
+        {
+            TFSDataBaseEntities aDB = new TFSDataBaseEntities();
+
+            aDB.Entry(a).State = EntityState.Modified;
+            aDB.SaveChanges();
+            return View("ViewAllAnnouncement", aDB.Announcements.ToList());
+
+        }
+
+        public ActionResult DeleteAnnouncement(int id)
+        {
+            TFSDataBaseEntities aDB = new TFSDataBaseEntities();
+
+            Announcement announcement = aDB.Announcements.First(it => it.AnnouncementID == id);
+            aDB.Announcements.Remove(announcement);
+            aDB.SaveChanges();
+            return View("ViewAllAnnouncement", aDB.Announcements.ToList());
+        }
+        //------------------------------------------------------------AnnouncementEnd ---------------------------//
+
+        //------------------------------------------------------Quiz Modifications ------------------------------//
+        public ActionResult EditQuestion(int id)
+        {
+            TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
+            Quiz quiz = tfsDataBaseEntities.Quizs.First(x => x.questionID == id);
+            return View(quiz);
+        }
+
+        public ActionResult SaveEditQuestion(Quiz q)
+        {
+            TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
+
+            tfsDataBaseEntities.Entry(q).State = EntityState.Modified;
+            tfsDataBaseEntities.SaveChanges();
+            return View("ViewAllQuiz", tfsDataBaseEntities.Quizs.ToList());
+
+        }
+
+        public ActionResult DeleteQuestion(int id)
+        {
+            TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
+
+            Quiz quiz = tfsDataBaseEntities.Quizs.Where(q => q.questionID == id).FirstOrDefault();
+            tfsDataBaseEntities.Quizs.Remove(quiz);
+            tfsDataBaseEntities.SaveChanges();
+            return View("ViewAllQuiz", tfsDataBaseEntities.Quizs.ToList());
+
+        }
+        //------------------------------------------------------Quiz Modifications End------------------------------//
+
+
+        //------------------------------------------------------------Creating Class Starts  ---------------------------//
+        public ActionResult AddNewClass()
+        {
+            return View();
+        }
+
+        public ActionResult AddClass(Models.Class c)
+        {
+            TFSDataBaseEntities aDB = new TFSDataBaseEntities();
+            int teacherID = ((int)Session["userID"]);
+            c.TeacherID = teacherID;
+
+            c.Status = "ACTIVE";
+
+            aDB.Classes.Add(c);
+            aDB.SaveChanges();
+            return View("Index");
+        }
+
+        //------------------------------------------------------------Creating Class ENDs  ---------------------------//
+
+        //------------------------------------------------------------AddStudents in a class Starts  ---------------------------//
+
+        public ActionResult AddStudentInClass(String cName)
+        {
+            TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
+            int id1 = ((int)Session["userID"]);
+            className = cName;
+            classID = tfsDataBaseEntities.Classes.Where(x => (x.ClassName == cName)).Where(x => x.TeacherID == id1).Select(x => x.ClassID).FirstOrDefault();
+
+
+            List<User> students = new List<User>();
+            List<int> studentids = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == classID).Select(x => x.StudentID).ToList();
+
+            List<User> temp = tfsDataBaseEntities.Users.Where(x => x.Designation == "STUDENT").ToList();
+
+            temp.RemoveAll(u => studentids.Contains(u.Id));
+
+            return View(temp);
+        }
+
+
+        // -----------------------------------------------------------Assignment--------------------------------------- //
+
+        public ActionResult AddAssignment()
+        {
+            return View();
+        }
+
+
+        [System.Web.Mvc.HttpPost]
+        public ActionResult PostAssignment(teacherAssignment ta, String cName)
+        {
+
+            String className = cName;
+
+
+            TFSDataBaseEntities teacherDBEntities = new TFSDataBaseEntities();
+            int teacherID = ((int)Session["userID"]);
+            ta.classID = teacherDBEntities.Classes.Where(x => (x.TeacherID == teacherID)).Where(x => (x.ClassName == className)).Select(x => x.ClassID).First();
+
+
+            ta.AnnouncedDate = DateTime.Now;
+
+
+            if (Request.Files.Count > 0)
+            {
+                ta.teacherAttachmnet = "YES";
+
+            }
+
+            teacherDBEntities.teacherAssignments.Add(ta);
+            teacherDBEntities.SaveChanges();
+
+            for (int i = 0; i < Request.Files.Count; i++)
+            {
+                Directory.CreateDirectory(Server.MapPath("~\\Assignment\\Class-" + ta.classID.ToString() + "\\Asignment-" + ta.AsignmentID.ToString()));
+
+                HttpPostedFileBase file = Request.Files[i];
+                String contentType = file.ContentType;
+                String[] typeParts = contentType.Split('/');
+                String extension = ExtensionFromSubtype(typeParts[1]);
+                if (extension.Length == 0)
+                {
+                    throw new HttpException(400, "Invalid content type");
+                }
+                String fileName = teacherID + "." + extension;
+
+                file.SaveAs(Server.MapPath("~\\Assignment\\Class-" + ta.classID.ToString() + "\\Asignment-" + ta.AsignmentID.ToString() + "\\" + fileName));
+            }
+
+            return RedirectToAction("Index");
+
+        }
+
+        private static String ExtensionFromSubtype(String subtype)
+        {
+            String token = subtype.Split(';')[0].Trim();
+            return new String(token.Where(ch => (ch >= 'a' && ch <= 'z') || (ch >= 'A' && ch <= 'Z') || (ch >= '0' && ch <= '9') || ch == '-' || ch == '+' || ch == '.').ToArray()).Trim('.');
+        }
+
+        public ActionResult AddStudentClass3(int id)
+        {
+
+            TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
+            StudentClass stu = new StudentClass();
+            stu.ClassID = classID;
+            stu.StudentID = id;
+            stu.Status = "ACTIVE";
+
+            tfsDataBaseEntities.StudentClasses.Add(stu);
+            tfsDataBaseEntities.SaveChanges();
+            List<User> temp = tfsDataBaseEntities.Users.Where(x => x.Designation.Equals("STUDENT")).ToList();
+
+
+
+
+
+            return RedirectToAction("AddStudentInClass", new { cName = className });
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.ServiceModel;
+using System.ServiceModel.Web;
+
+namespace EADWebTeacherFacilitationSystem
+{
+    [ServiceContract]
+    public interface IStudnetService
+    {
+        [WebGet(UriTemplate = "/Check/add/{username}/{pass}/{sch}"
+  , ResponseFormat = WebMessageFormat.Json)]
+        StudentForService CheckStudentLogin(string username, string pass,string sch);
+        [WebGet(UriTemplate = "/Check/sub/{username}/{pass}/{sch}"
+          , ResponseFormat = WebMessageFormat.Json)]
+        StudentForService Check(string username, string pass, string sch);
+    }
+}

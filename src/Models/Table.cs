@@ -1,0 +1,8 @@
+namespace EADWebTeacherFacilitationSystem.Models
+{
+    public class Table
+    {
+        public int SectionID { get; set; }
+        public string SectionName { get; set; }
+    }
+}

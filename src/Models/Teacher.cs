@@ -1,0 +1,18 @@
+namespace EADWebTeacherFacilitationSystem.Models
+{
+    using System;
+    
+    public class Teacher
+    {
+        public int TeacherID { get; set; }
+        public string TeacherName { get; set; }
+        public string FatherName { get; set; }
+        public string CurrentAddressUser { get; set; }
+        public string CNIC { get; set; }
+        public Nullable<System.DateTime> DOB { get; set; }
+        public Nullable<System.DateTime> JoiningDate { get; set; }
+        public Nullable<bool> Status { get; set; }
+        public string Email { get; set; }
+        public string PermanentAddressUser { get; set; }
+    }
+}

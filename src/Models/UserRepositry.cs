@@ -1,0 +1,35 @@
+using System;
+using System.Linq;
+using System.Web;
+
+namespace EADWebTeacherFacilitationSystem.Models
+{
+    public class UserRepositry
+    {
+        public void OnSave(int id)
+        {
+            TFSDataBaseEntities ent = new TFSDataBaseEntities();
+            StudentClass studentClass = new StudentClass();
+            studentClass.StudentID = id;
+            ent.StudentClasses.Add(studentClass);
+            ent.SaveChanges();
+
+            var studentCount = ent.Users
+                    .Where(x => x.Designation.Equals("STUDENT"))
+                    .ToList();
+
+        }
+        public void OnUpdate(int id)
+        {
+            TFSDataBaseEntities ent = new TFSDataBaseEntities();
+
+            StudentClass studentClass = new StudentClass();
+            ent.Entry(studentClass).State = System.Data.EntityState.Modified;
+            ent.SaveChanges();
+
+            var studentCount = ent.Users
+                    .Where(x => x.Designation.Equals("STUDENT"))
+                    .ToList();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.ServiceModel;
+
+using System.ServiceModel.Web;
+using System.Web.UI.HtmlControls;
+
+[Serializable]
+public class StudentForService
+{
+    public string StudentName
+    { get; set; }
+    public string StudentUserName
+    { get; set; }
+    public string StudentPassword
+    { get; set; }
+    public string StudentSchool
+    { get; set; }
+
+}
