@@ -4,7 +4,6 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Web.UI.HtmlControls;
 
-[Serializable]
 public class StudentForService
 {
     public string StudentName

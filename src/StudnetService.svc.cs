@@ -4,7 +4,9 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.Data.SqlClient;
 using System.ServiceModel.Web;
+using System.Transactions;
 using System.Web.UI.HtmlControls;
+using EADWebTeacherFacilitationSystem.Models;
 namespace EADWebTeacherFacilitationSystem
 {
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
@@ -12,21 +14,28 @@ namespace EADWebTeacherFacilitationSystem
     {
         public StudentForService CheckStudentLogin(string username, string pass, string sch)
         {
+            TFSDataBaseEntities ent = new TFSDataBaseEntities();
+            User user = null;
+            // Mono's WCF leaves an ambient transaction on some threads, which EF Core's buffering strategy refuses
+            using (new TransactionScope(TransactionScopeOption.Suppress))
+            {
+                user = ent.Users.FirstOrDefault(x => x.NameID == username && x.Password == pass
+                    && x.Designation == "STUDENT" && x.State == "ACTIVE");
+            }
+            if (user == null)
+            {
+                return null;
+            }
             StudentForService objStudent = new StudentForService();
-            objStudent.StudentName = "sam";
-            objStudent.StudentPassword = "<password>";
-            objStudent.StudentUserName = "sam";
-            objStudent.StudentSchool = "northfield";
+            objStudent.StudentName = user.NameID;
+            objStudent.StudentPassword = user.Password;
+            objStudent.StudentUserName = user.NameID;
+            objStudent.StudentSchool = sch;
             return objStudent;
         }
         public StudentForService Check(string username, string pass, string sch)
         {
-            StudentForService objStudent = new StudentForService();
-            objStudent.StudentName = "sam";
-            objStudent.StudentPassword = "<password>";
-            objStudent.StudentUserName = "sam";
-            objStudent.StudentSchool = "northfield";
-            return objStudent;
+            return CheckStudentLogin(username, pass, sch);
         }
     }
 

@@ -141,6 +141,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
                 SMDBEntities.Employees.Add(employee);
             }
             user.State = "ACTIVE";
+            user.Designation = designation.ToUpper();
             SMDBEntities.Users.Add(user);
             SMDBEntities.SaveChanges();
             #endregion
@@ -257,6 +258,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
                 SubjectSection subjectSection = new SubjectSection();
                 subjectSection.SubjectID = subject.SubjectId;
                 subjectSection.SectionID = section.SectionID.ToString();
+                subjectSection.Status = true;
                 dbEntity.SubjectSections.Add(subjectSection);
                 dbEntity.SaveChanges();
             
@@ -284,7 +286,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             Subject sub = new Subject();
             sub.SubjectName = Request["sub"].ToString();
             sub.SubjectLevel = Request["lev"].ToString();
-            sub.SubjectId = "11";
+            sub.SubjectId = "" + dbEntity.SubjectNs.First(x => x.SubjectName.Equals(sub.SubjectName)).SubjectID;
             dbEntity.Subjects.Add(sub);
             dbEntity.SaveChanges();
             return RedirectToAction("addSubject");
@@ -344,9 +346,21 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         {
             foreach(string key in Request.Params.AllKeys)
             {
-
+                bool word = int.TryParse(key, out int number);
+                if (!word)
+                {
+                    break;
+                }
+                if (!string.IsNullOrEmpty(Request[key]))
+                {
+                    SubjectSectionTeacher subjectSectionTeacher = new SubjectSectionTeacher();
+                    subjectSectionTeacher.SubjectSectionID = number;
+                    subjectSectionTeacher.TeacherID = Request[key];
+                    dbEntity.SubjectSectionTeachers.Add(subjectSectionTeacher);
+                }
             }
-            return RedirectToAction("addSectionTeacherDb");
+            dbEntity.SaveChanges();
+            return RedirectToAction("teacherSectionList");
         }
 
         public ActionResult listOfAllSection()
@@ -710,7 +724,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         {
             TFSDataBaseEntities entities = new TFSDataBaseEntities();
 
-            entities.Entry(u).State = System.Data.EntityState.Modified;
+            entities.Entry(u).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entities.SaveChanges();
 
             return View("ViewAllUser", entities.Users.Where(x => x.State != "ADMIN").ToList());
@@ -725,7 +739,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             {
                 u.State = "BLOCK";
 
-                entities.Entry(u).State = System.Data.EntityState.Modified;
+                entities.Entry(u).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                 entities.SaveChanges();
             }
             return View("ViewAllUser", entities.Users.Where(x => x.State != "ADMIN").ToList());
@@ -741,7 +755,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             {
                 u.State = "ACTIVE";
 
-                entities.Entry(u).State = System.Data.EntityState.Modified;
+                entities.Entry(u).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                 entities.SaveChanges();
             }
             return View("ViewAllUser", entities.Users.Where(x => x.State != "ADMIN").ToList());
@@ -760,7 +774,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             {
                 u.State = "ACTIVE";
 
-                entities.Entry(u).State = System.Data.EntityState.Modified;
+                entities.Entry(u).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                 entities.SaveChanges();
             }
             return View(u);
@@ -781,7 +795,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         public ActionResult SaveEditAnnouncement(Announcement a)
         {
             TFSDataBaseEntities entities = new TFSDataBaseEntities();
-            entities.Entry(a).State = System.Data.EntityState.Modified;
+            entities.Entry(a).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entities.SaveChanges();
 
             return View("ViewAllAnnouncement", entities.Announcements.ToList());

@@ -102,7 +102,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             TFSDataBaseEntities DB = new TFSDataBaseEntities();
 
             u.Id = (int)Session["userID"];
-            DB.Entry(u).State = System.Data.EntityState.Modified;
+            DB.Entry(u).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             DB.SaveChanges();
 
             return RedirectToAction("Index");

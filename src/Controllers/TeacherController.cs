@@ -5,7 +5,7 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using System.Data;
-using System.Data.Entity;
+using Microsoft.EntityFrameworkCore;
 using System.Web.Http;
 
 using MoreLinq;
@@ -75,6 +75,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             newUser.EmailID = email;
             newUser.PhoneNo = phone;
             newUser.Address = address;
+            newUser.State = "ACTIVE";
 
            
 

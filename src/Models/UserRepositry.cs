@@ -24,7 +24,7 @@ namespace EADWebTeacherFacilitationSystem.Models
             TFSDataBaseEntities ent = new TFSDataBaseEntities();
 
             StudentClass studentClass = new StudentClass();
-            ent.Entry(studentClass).State = System.Data.EntityState.Modified;
+            ent.Entry(studentClass).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             ent.SaveChanges();
 
             var studentCount = ent.Users
