@@ -56,7 +56,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             }
 
 
-            var lastName = SMDBEntities.Users.Where(x => x.NameID.Contains(id)).ToList().LastOrDefault();
+            var lastName = SMDBEntities.Users.Where(x => x.NameID.Contains(id)).OrderBy(x => x.Id).ToList().LastOrDefault();
             if (lastName != null)
             {
                 no = int.Parse(lastName.NameID.Substring(6));
@@ -727,7 +727,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             entities.Entry(u).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entities.SaveChanges();
 
-            return View("ViewAllUser", entities.Users.Where(x => x.State != "ADMIN").ToList());
+            return View("ViewAllUser", entities.Users.Where(x => x.Designation != "ADMIN").ToList());
         }
         //-------------------------------------
 
@@ -742,7 +742,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
                 entities.Entry(u).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                 entities.SaveChanges();
             }
-            return View("ViewAllUser", entities.Users.Where(x => x.State != "ADMIN").ToList());
+            return View("ViewAllUser", entities.Users.Where(x => x.Designation != "ADMIN").ToList());
         }
 
 
@@ -758,7 +758,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
                 entities.Entry(u).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                 entities.SaveChanges();
             }
-            return View("ViewAllUser", entities.Users.Where(x => x.State != "ADMIN").ToList());
+            return View("ViewAllUser", entities.Users.Where(x => x.Designation != "ADMIN").ToList());
         }
 
         public ActionResult ViewAUser()

@@ -279,7 +279,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             TFSDataBaseEntities db = new TFSDataBaseEntities();
             int stuID = (int)Session["userID"];
 
-            List<int> qzid = (from x in db.Quizs where (x.classID == clasInfo.ClassCode) select x.quizID).ToList();
+            List<int> qzid = (from x in db.Quizs where (x.classID == clasInfo.ClassCode) select x.quizID).Distinct().ToList();
 
             List<QuizStudent> Qs = new List<QuizStudent>();
 
