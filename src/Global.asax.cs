@@ -1,3 +1,4 @@
+using System.Transactions;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
@@ -14,6 +15,12 @@ namespace EADWebTeacherFacilitationSystem
                 name: "Default",
                 url: "{controller}/{action}/{id}",
                 defaults: new { controller = "TeacherSystem", action = "Index", id = UrlParameter.Optional });
+        }
+
+        protected void Application_BeginRequest()
+        {
+            // Mono's WCF leaves an ambient transaction on the thread a service call ran on: no later request joins it
+            Transaction.Current = null;
         }
     }
 }
