@@ -119,7 +119,12 @@ namespace TFS.Tests
         public void TeacherAttendanceOnTwoDaysAddsRows()
         {
             var a = Admin();
-            int ss1 = Section(a).Item4, ss2 = Section(a).Item4;
+            var first = Section(a);
+            int ss1 = first.Item4, ss2 = Section(a).Item4;
+            // the first section's subject stands at a second level too: its section is still marked once a day
+            string lev = Site.Unique("lev");
+            a.Post("Admin/addLevelNameToDb", ("lev", lev));
+            a.Post("Admin/addSubjectDb", ("sub", first.Item2), ("lev", lev));
             string t = Teacher(a, Site.Unique("te"));
             a.Post("Admin/addSectionTeacherDb", (ss1 + "", t), (ss2 + "", t));
             Assert.Contains("attendence/" + t + "\"", a.Get("Admin/getListOfAllTeacherForAttendence"));

@@ -16,14 +16,23 @@ namespace TFS.Tests
             site.Post("EditWebsite/AddNew" + kind, add);
             string id = Site.Match(site.Get("EditWebsite/" + list), name + "[\\s\\S]*?name=\"id\" value=\"(\\d+)\"");
             string[] urls = pages.Select(p => p.Replace("{id}", id)).ToArray();
-            foreach (var url in urls) Assert.Contains(name, site.Get(url));
+            foreach (var url in urls)
+            {
+                Assert.Contains(name, site.Get(url));
+            }
             string form = site.Post("EditWebsite/Edit" + kind, ("id", id));
             Assert.Contains("name=\"" + key + "\" value=\"" + id + "\"", form);
             Assert.Contains(stored, form);
             Assert.Contains(name + "e", site.Post("EditWebsite/SaveEdit" + kind, edit.Append((key, id)).ToArray()));
-            foreach (var url in urls) Assert.Contains(name + "e", site.Get(url));
+            foreach (var url in urls)
+            {
+                Assert.Contains(name + "e", site.Get(url));
+            }
             Assert.DoesNotContain(name, site.Post("EditWebsite/Delete" + kind, ("id", id)));
-            foreach (var url in urls) Assert.DoesNotContain(name, site.Get(url));
+            foreach (var url in urls)
+            {
+                Assert.DoesNotContain(name, site.Get(url));
+            }
         }
 
         [Fact]

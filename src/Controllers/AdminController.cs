@@ -523,6 +523,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
                                     values.Add(""+subjectsecteacher.SubjectSectionID);
                                     level.Add(sub.SubjectLevel);
                                     sectionId.Add("" + subjectsecteacher.SubjectSectionID);
+                                    break;
                                 }
                             }
                         }
@@ -562,6 +563,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
                             {
                                 subject.Add(sub.SubjectName);
                                 level.Add(sub.SubjectLevel);
+                                break;
                             }
                         }
                     }
