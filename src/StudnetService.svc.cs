@@ -16,7 +16,7 @@ namespace EADWebTeacherFacilitationSystem
         {
             TFSDataBaseEntities ent = new TFSDataBaseEntities();
             User user = null;
-            // Mono's WCF leaves an ambient transaction on some threads, which EF Core's buffering strategy refuses
+            // the operation may run on a thread where Mono's WCF left an ambient transaction (see Global.asax.cs)
             using (new TransactionScope(TransactionScopeOption.Suppress))
             {
                 user = ent.Users.FirstOrDefault(x => x.NameID == username && x.Password == pass
