@@ -11,6 +11,7 @@ namespace TFS.Tests
             string news = Site.Unique("News");
             Site.Scalar("INSERT INTO about (title, description) VALUES ($1, 'about text')", title);
             Site.Scalar("INSERT INTO news (newstitle, newsdescription, newsdate) VALUES ($1, 'text', now())", news);
+            Site.Scalar("INSERT INTO news (newstitle, newsdescription, newsdate) VALUES ('', 'untitled', now())");
             string page = new Site().Get("");
             Assert.Contains(title, page);
             Assert.Contains(news, page);
