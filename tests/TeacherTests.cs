@@ -145,8 +145,11 @@ namespace TFS.Tests
             var site = Teacher(out int id);
             string cName = NewClass(site);
             string name = Site.Unique("a");
+            // "no file chosen" in a browser sends an empty part: no attachment
+            site.Post("Teacher/PostAssignment", Assignment(cName, name + "0", new byte[0], "application/octet-stream", ""));
             site.Post("Teacher/PostAssignment", Assignment(cName, name, Encoding.UTF8.GetBytes("hw"), "text/plain", "hw.txt"));
             int classId = (int)Site.Scalar("SELECT classid FROM class WHERE classname = $1", cName);
+            Assert.Equal(1L, Site.Scalar("SELECT count(*) FROM teacherassignment WHERE assignmnetname = $1 AND classid = $2 AND teacherattachmnet IS NULL", name + "0", classId));
             object aId = Site.Scalar("SELECT asignmentid FROM teacherassignment WHERE assignmnetname = $1 AND classid = $2 AND teacherattachmnet = 'YES' AND duedate = '2030-01-31'", name, classId);
             // the file is found where the student pages read assignment files
             var student = new Site();

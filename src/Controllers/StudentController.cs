@@ -135,7 +135,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             StuAss.StudentID = stuid;
             StuAss.submittedDate = DateTime.Now;
 
-            if (Request.Files.Count > 0)
+            if (Request.Files.Count > 0 && Request.Files[0].ContentLength > 0)
             {
                 StuAss.StudentAttachment = "YES";
             }
@@ -145,7 +145,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
 
 
-            for (int i = 0; i < Request.Files.Count; ++i)
+            for (int i = 0; i < Request.Files.Count && Request.Files[i].ContentLength > 0; ++i)
             {
                 Directory.CreateDirectory(Server.MapPath("~\\Assignment\\Class-" + ta.classID + "\\Asignment-" + ta.AsignmentID));
 

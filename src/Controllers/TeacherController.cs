@@ -329,7 +329,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             ta.AnnouncedDate = DateTime.Now;
 
 
-            if (Request.Files.Count > 0)
+            if (Request.Files.Count > 0 && Request.Files[0].ContentLength > 0)
             {
                 ta.teacherAttachmnet = "YES";
 
@@ -338,7 +338,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             teacherDBEntities.teacherAssignments.Add(ta);
             teacherDBEntities.SaveChanges();
 
-            for (int i = 0; i < Request.Files.Count; i++)
+            for (int i = 0; i < Request.Files.Count && Request.Files[i].ContentLength > 0; i++)
             {
                 Directory.CreateDirectory(Server.MapPath("~\\Assignment\\Class-" + ta.classID.ToString() + "\\Asignment-" + ta.AsignmentID.ToString()));
 
