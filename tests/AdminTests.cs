@@ -149,6 +149,7 @@ namespace TFS.Tests
             a.Post("Admin/Edit", Fields(a.Get("Admin/EditUser/" + id), "EmailID", mail));
             Assert.Contains(mail, a.Get("Admin/ViewSpecificUser/" + id));
             a.Get("Admin/BlockUser/" + id);
+            Assert.Contains("State: BLOCK", a.Get("Admin/ViewSpecificUser/" + id));
             Assert.Equal("/TeacherSystem/LogIn", new Site().SignIn(name, "pw"));
             a.Get("Admin/ActivateUser/" + id);
             Assert.Equal("/Student", new Site().SignIn(name, "pw"));

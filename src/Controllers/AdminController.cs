@@ -772,13 +772,6 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         {
             TFSDataBaseEntities entities = new TFSDataBaseEntities();
             User u = entities.Users.FirstOrDefault(x => x.Id == id);
-            if (u != null)
-            {
-                u.State = "ACTIVE";
-
-                entities.Entry(u).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
-                entities.SaveChanges();
-            }
             return View(u);
         }
         //ViewAnnouncement
