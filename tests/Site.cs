@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Text.RegularExpressions;
 using Npgsql;
 using Xunit;
@@ -87,6 +88,15 @@ namespace TFS.Tests
         {
             return (int)Scalar("INSERT INTO \"user\" (nameid, password, designation, state) VALUES ($1, $2, $3, 'ACTIVE') RETURNING id",
                 nameId, password, designation);
+        }
+
+        // A file part as a browser sends it; "no file chosen" is an empty part with filename="".
+        public static ByteArrayContent FilePart(byte[] bytes, string type, string fileName)
+        {
+            var file = new ByteArrayContent(bytes);
+            file.Headers.ContentType = new MediaTypeHeaderValue(type);
+            file.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"file\"", FileName = "\"" + fileName + "\"" };
+            return file;
         }
 
         public static string Match(string body, string pattern)

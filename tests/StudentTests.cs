@@ -1,6 +1,5 @@
 using System;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using Xunit;
 
 namespace TFS.Tests
@@ -107,24 +106,22 @@ namespace TFS.Tests
             string detail = site.Get(path);
             var bytes = new byte[1500];
             new Random().NextBytes(bytes);
+            string assignment = Field(detail, "AsignmentID");
             site.Client.DefaultRequestHeaders.Referrer = new Uri(Site.Url + path);
             // first as a browser sends "no file chosen": an empty part, which is no attachment
             foreach (var (content, type, fileName) in new[] { (new byte[0], "application/octet-stream", ""), (bytes, "application/pdf", "work.pdf") })
             {
-                var file = new ByteArrayContent(content);
-                file.Headers.ContentType = new MediaTypeHeaderValue(type);
-                file.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"file\"", FileName = "\"" + fileName + "\"" };
                 var form = new MultipartFormDataContent
                 {
-                    { new StringContent(Field(detail, "AsignmentID")), "AsignmentID" },
+                    { new StringContent(assignment), "AsignmentID" },
                     { new StringContent(Field(detail, "classID")), "classID" },
-                    file
+                    Site.FilePart(content, type, fileName)
                 };
                 site.Post("Student/Save", form);
                 Assert.Equal("/" + path, site.LastResponse.RequestMessage.RequestUri.AbsolutePath);
             }
             Assert.Equal(1L, Site.Scalar("SELECT count(*) FROM studentassignmnet WHERE asignmnetid = $1 AND studentid = $2 AND studentattachment = 'YES'",
-                int.Parse(Field(detail, "AsignmentID")), student));
+                int.Parse(assignment), student));
             string link = Site.Match(detail, "href=\"/(Student/GetFile[^\"]*)\"").Replace("&amp;", "&");
             Assert.Contains("usID=" + student, link);
             Assert.Equal(bytes, Bytes(site, link));

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -132,10 +131,7 @@ namespace TFS.Tests
             {
                 form.Add(new StringContent(value), key);
             }
-            var file = new ByteArrayContent(bytes);
-            file.Headers.ContentType = new MediaTypeHeaderValue(type);
-            file.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data") { Name = "\"file\"", FileName = "\"" + fileName + "\"" };
-            form.Add(file);
+            form.Add(Site.FilePart(bytes, type, fileName));
             return form;
         }
 
