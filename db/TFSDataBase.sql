@@ -1,4 +1,5 @@
--- Schema of the TFSDataBase (PostgreSQL), as the context TFSDataBaseEntities maps it, and the first ADMIN user.
+-- Schema of the TFSDataBase (PostgreSQL), as the context TFSDataBaseEntities maps it, and the first ADMIN user
+-- (admin / admin; passwords are stored as Models/PasswordHash makes them).
 CREATE TABLE "user" (id serial PRIMARY KEY, nameid text, password text, designation text, state text,
     emailid text, phoneno text, address text);
 CREATE TABLE class (classid serial PRIMARY KEY, classname text, teacherid int NOT NULL, status text);
@@ -22,13 +23,13 @@ CREATE TABLE faculty (facultyid serial PRIMARY KEY, facultydesignation text, fac
     facebookid text, googleplusid text, twitterid text, instagramid text, facultyname text);
 CREATE TABLE feedback (feedbackid serial PRIMARY KEY, personname text, personemail text, feedbacksubject text,
     comment text);
-CREATE TABLE teacher (teacherid serial PRIMARY KEY, teachername text, fathername text, currentaddressuser text,
+CREATE TABLE teacher (teacherid int PRIMARY KEY, teachername text, fathername text, currentaddressuser text,
     cnic text, dob timestamp, joiningdate timestamp, status boolean, email text, permanentaddressuser text);
-CREATE TABLE student (studentid serial PRIMARY KEY, studentname text, fathername text, currentaddressuser text,
+CREATE TABLE student (studentid int PRIMARY KEY, studentname text, fathername text, currentaddressuser text,
     cnic text, dob timestamp, admissiondate timestamp, status boolean, email text, permanentaddressuser text);
-CREATE TABLE clerk (clerkid serial PRIMARY KEY, clerkname text, fathername text, currentaddressclerk text,
+CREATE TABLE clerk (clerkid int PRIMARY KEY, clerkname text, fathername text, currentaddressclerk text,
     cnic text, dob timestamp, joiningdate timestamp, status boolean, email text, permanentaddressuser text);
-CREATE TABLE employee (employeeid serial PRIMARY KEY, employeename text, fathername text,
+CREATE TABLE employee (employeeid int PRIMARY KEY, employeename text, fathername text,
     currentaddressemployee text, cnic text, dob timestamp, joiningdate timestamp, status boolean, email text,
     permanentaddressemployee text);
 CREATE TABLE userqualification (degreeid serial PRIMARY KEY, userid int, degreename text, degreeinstitutename text,
@@ -49,4 +50,5 @@ CREATE TABLE studentattendance (studentattendenceid serial PRIMARY KEY, students
 CREATE TABLE teacherattendance (teacherattendanceid serial PRIMARY KEY, subjectteachersectionid int,
     lecturedatetime timestamp, attendance text);
 
-INSERT INTO "user" (nameid, password, designation, state) VALUES ('admin', 'admin', 'ADMIN', 'ACTIVE');
+INSERT INTO "user" (nameid, password, designation, state) VALUES ('admin',
+    '10000.BEbqpjhoPq8TSbFPn88ZIw==.Lq9mIEX2ZGKIsMUrFxNNLeNWPRwPP9EiT7UFnnBUlJU=', 'ADMIN', 'ACTIVE');

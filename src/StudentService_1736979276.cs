@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.ServiceModel.Web;
@@ -44,29 +45,31 @@ namespace EADWebTeacherFacilitationSystem {
             return getCar(id);
         }
         public Car GetCarJSON(string id,string password) {
-            // Only an exact, case-sensitive match returns the requested car. Any other password
-            // still succeeds but returns car "1" instead of an error.
+            // Only an exact, case-sensitive match returns the requested car; any other password is refused.
             if (password.Equals("PASSWORD_PLACEHOLDER")) {
                 return getCar(id);
             } else {
-                return getCar("1");
+                throw new WebFaultException(HttpStatusCode.Unauthorized);
             }
         }
     }
     [ServiceContract]
     public interface IStudentService {
+        [OperationContract]
         [WebGet(UriTemplate = "/getStudentName")]
         string getStudentName();
 
+        [OperationContract]
         [WebGet(UriTemplate = "/CarPool/xml/{id}",
            ResponseFormat = WebMessageFormat.Xml)]
         Car GetCarXml(string id);
         
         /// <summary>
-        /// Both id and password are taken from path segments of the request URL.
+        /// The id is taken from the request URL, the password from the POST body: {"password":"..."}.
         /// </summary>
-        [WebGet(UriTemplate = "/CarPool/json/{id}/{password}",
-           ResponseFormat = WebMessageFormat.Json)]
+        [OperationContract]
+        [WebInvoke(Method = "POST", UriTemplate = "/CarPool/json/{id}", BodyStyle = WebMessageBodyStyle.WrappedRequest,
+           RequestFormat = WebMessageFormat.Json, ResponseFormat = WebMessageFormat.Json)]
         Car GetCarJSON(string id,string password);
 
     }

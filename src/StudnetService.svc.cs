@@ -19,8 +19,8 @@ namespace EADWebTeacherFacilitationSystem
             // the operation may run on a thread where Mono's WCF left an ambient transaction (see Global.asax.cs)
             using (new TransactionScope(TransactionScopeOption.Suppress))
             {
-                user = ent.Users.FirstOrDefault(x => x.NameID == username && x.Password == pass
-                    && x.Designation == "STUDENT" && x.State == "ACTIVE");
+                user = ent.Users.Where(x => x.NameID == username && x.Designation == "STUDENT" && x.State == "ACTIVE")
+                    .ToList().FirstOrDefault(x => PasswordHash.Verify(pass, x.Password));
             }
             if (user == null)
             {

@@ -65,7 +65,13 @@ namespace TFS.Tests
         public void AddedUsersGetDegreesAndSignInWithTheirNameId()
         {
             var a = Admin();
-            string teacher = NewUser(a, Site.Unique("te"), "Teacher"), degree = Site.Unique("deg");
+            string name = Site.Unique("te"), teacher = NewUser(a, name, "Teacher"), degree = Site.Unique("deg");
+            // the teacher row takes the id of its user; the password is stored hashed
+            Assert.Equal(Site.Scalar("SELECT id FROM \"user\" WHERE nameid = $1", teacher), Site.Scalar("SELECT teacherid FROM teacher WHERE teachername = $1", name));
+            Assert.NotEqual("pw", Site.Scalar("SELECT password FROM \"user\" WHERE nameid = $1", teacher));
+            Assert.StartsWith("E2026E", NewUser(a, Site.Unique("em"), "Other Employe"));
+            var noPassword = new MultipartFormDataContent { { new StringContent("x"), "name" }, { new StringContent("Clerk"), "designation" }, { new StringContent("2000-01-01"), "DOB" } };
+            Assert.Contains("Enter a password", a.Post("Admin/AddNewUser", noPassword));
             string page = a.Post("Admin/AddDegreeinDB", ("DegreeName", degree), ("DegreeYear", "2000"));
             Assert.DoesNotContain(degree, a.Get("Admin/DeleteDegree/" + Site.Match(page, "DeleteDegree/(\\d+)")));
             Assert.Equal("/Teacher", new Site().SignIn(teacher, "pw"));

@@ -1,3 +1,5 @@
+using System.Net.Http;
+using System.Text;
 using Xunit;
 
 namespace TFS.Tests
@@ -10,11 +12,18 @@ namespace TFS.Tests
             string student = Site.Unique("s");
             Site.AddUser(student, "pw", "STUDENT");
             var site = new Site();
-            string json = site.Get("StudnetService.svc/Check/add/" + student + "/pw/northside");
+            // the password comes in the POST body, not in the URL
+            string json = site.Post("StudnetService.svc/Check/add/" + student + "/northside", Pass("pw"));
             Assert.Contains("\"StudentUserName\":\"" + student + "\"", json);
             Assert.Contains("\"StudentSchool\":\"northside\"", json);
-            Assert.Equal("null", site.Get("StudnetService.svc/Check/sub/" + student + "/wrong/northside"));
-            Assert.Equal("null", site.Get("StudnetService.svc/Check/sub/admin/admin/northside"));
+            Assert.Equal("null", site.Post("StudnetService.svc/Check/sub/" + student + "/northside", Pass("wrong")));
+            Assert.Equal("null", site.Post("StudnetService.svc/Check/sub/admin/northside", Pass("admin")));
+            Assert.False(site.Client.GetAsync("StudnetService.svc/Check/add/" + student + "/pw/northside").Result.IsSuccessStatusCode);
+        }
+
+        static StringContent Pass(string pass)
+        {
+            return new StringContent("{\"pass\":\"" + pass + "\"}", Encoding.UTF8, "application/json");
         }
     }
 }

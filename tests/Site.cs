@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using Npgsql;
 using Xunit;
@@ -33,12 +34,17 @@ namespace TFS.Tests
 
         public string Post(string path, params (string, string)[] fields)
         {
+            return Read(Client.PostAsync(path, Form(fields)).Result);
+        }
+
+        public static FormUrlEncodedContent Form(params (string, string)[] fields)
+        {
             var form = new List<KeyValuePair<string, string>>();
             foreach (var (name, value) in fields)
             {
                 form.Add(new KeyValuePair<string, string>(name, value));
             }
-            return Read(Client.PostAsync(path, new FormUrlEncodedContent(form)).Result);
+            return new FormUrlEncodedContent(form);
         }
 
         public string Post(string path, HttpContent content)
@@ -83,9 +89,12 @@ namespace TFS.Tests
             }
         }
 
-        // Inserts a user row straight into the database (positional parameters $1, $2, ...); returns its id.
+        // Inserts a user row straight into the database (positional parameters $1, $2, ...), its password hashed
+        // as the site stores it (iterations.salt.hash); returns its id.
         public static int AddUser(string nameId, string password, string designation)
         {
+            var salt = new byte[16];
+            password = "1000." + Convert.ToBase64String(salt) + "." + Convert.ToBase64String(Rfc2898DeriveBytes.Pbkdf2(password, salt, 1000, HashAlgorithmName.SHA256, 32));
             return (int)Scalar("INSERT INTO \"user\" (nameid, password, designation, state) VALUES ($1, $2, $3, 'ACTIVE') RETURNING id",
                 nameId, password, designation);
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Net.Http;
 using Xunit;
 
@@ -72,7 +73,11 @@ namespace TFS.Tests
             string older = Site.Unique("old"), newer = Site.Unique("new");
             Site.Scalar("INSERT INTO announcement (announcemnet, teacherid, date, classid) VALUES ($1, $3, now() - interval '1 day', $4), ($2, $3, now(), $4)",
                 older, newer, teacher, cls);
-            string page = Click(site, OpenClass(site, cls), "ViewAllAnnouncement");
+            string page = OpenClass(site, cls);
+            // another student opens a class of his own meanwhile
+            var other = SignedIn(out int student2, out int teacher2, out _);
+            OpenClass(other, NewClass(Site.Unique("B"), teacher2, student2, "ACTIVE"));
+            page = Click(site, page, "ViewAllAnnouncement");
             Assert.InRange(page.IndexOf(newer), 0, page.IndexOf(older));
         }
 
@@ -81,10 +86,11 @@ namespace TFS.Tests
         {
             var site = SignedIn(out _, out _, out _);
             string form = Click(site, site.Get("Student"), "EditInfo");
-            string name = Field(form, "NameID");
+            string name = Site.Match(form, "User name: ([^<]+)<");
             string email = Site.Unique("e") + "@x.org";
-            site.Post("Student/SaveEditInfo", ("Id", Field(form, "Id")), ("NameID", name), ("Designation", Field(form, "Designation")),
-                ("State", Field(form, "State")), ("Password", "pw2"), ("EmailID", email), ("PhoneNo", "555"), ("Address", "Street 1"));
+            // the profile changes no role or state, whatever is posted
+            site.Post("Student/SaveEditInfo", ("Id", Field(form, "Id")), ("Designation", "ADMIN"), ("State", "BLOCK"),
+                ("Password", "pw2"), ("EmailID", email), ("PhoneNo", "555"), ("Address", "Street 1"));
             Assert.Equal("/Student", site.LastResponse.RequestMessage.RequestUri.AbsolutePath);
             var again = new Site();
             Assert.Equal("/Student", again.SignIn(name, "pw2"));
@@ -109,15 +115,15 @@ namespace TFS.Tests
             string assignment = Field(detail, "AsignmentID");
             site.Client.DefaultRequestHeaders.Referrer = new Uri(Site.Url + path);
             // first as a browser sends "no file chosen": an empty part, which is no attachment
+            MultipartFormDataContent Form(byte[] content, string type, string fileName) => new MultipartFormDataContent
+            {
+                { new StringContent(assignment), "AsignmentID" },
+                { new StringContent(Field(detail, "classID")), "classID" },
+                Site.FilePart(content, type, fileName)
+            };
             foreach (var (content, type, fileName) in new[] { (new byte[0], "application/octet-stream", ""), (bytes, "application/pdf", "work.pdf") })
             {
-                var form = new MultipartFormDataContent
-                {
-                    { new StringContent(assignment), "AsignmentID" },
-                    { new StringContent(Field(detail, "classID")), "classID" },
-                    Site.FilePart(content, type, fileName)
-                };
-                site.Post("Student/Save", form);
+                site.Post("Student/Save", Form(content, type, fileName));
                 Assert.Equal("/" + path, site.LastResponse.RequestMessage.RequestUri.AbsolutePath);
             }
             Assert.Equal(1L, Site.Scalar("SELECT count(*) FROM studentassignmnet WHERE asignmnetid = $1 AND studentid = $2 AND studentattachment = 'YES'",
@@ -125,6 +131,11 @@ namespace TFS.Tests
             string link = Site.Match(detail, "href=\"/(Student/GetFile[^\"]*)\"").Replace("&amp;", "&");
             Assert.Contains("usID=" + student, link);
             Assert.Equal(bytes, Bytes(site, link));
+            // no other student gets the file; a type that is no document or image is refused
+            var other = SignedIn(out _, out _, out _);
+            other.Get("Student/StartClass/" + cls);
+            Assert.Equal(HttpStatusCode.Forbidden, other.Client.GetAsync(link).Result.StatusCode);
+            Assert.Equal(HttpStatusCode.BadRequest, site.Client.PostAsync("Student/Save", Form(bytes, "text/aspx", "x.aspx")).Result.StatusCode);
         }
 
         [Fact]
@@ -139,6 +150,9 @@ namespace TFS.Tests
                     quiz, cls);
             }
             string page = Click(site, OpenClass(site, cls), "StartQuiz\\?queID=" + quiz);
+            // a quiz left after its first answer starts again from the first question
+            site.Post("Student/NextQuestion", ("correctOpt", "right"));
+            page = site.Get("Student/StartQuiz?queID=" + quiz);
             foreach (string answer in new[] { "right", "wrong", null })
             {
                 Assert.Contains("name=\"correctOpt\" value=\"" + (answer ?? "x") + "\"", page);

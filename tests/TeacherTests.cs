@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -61,6 +62,7 @@ namespace TFS.Tests
             string name = Site.Unique("s");
             site.Post("Teacher/AddNewStudent", ("name", name), ("password", "pw"), ("email", "e@x.org"), ("phone", "1"), ("address", "a"));
             Assert.Contains(name, site.Get("Teacher/ViewAllStudent"));
+            Assert.NotEqual("pw", Site.Scalar("SELECT password FROM \"user\" WHERE nameid = $1", name));
             Assert.Equal("/Student", new Site().SignIn(name, "pw"));
         }
 
@@ -69,7 +71,12 @@ namespace TFS.Tests
         {
             var site = Teacher(out _);
             string cName = NewClass(site);
-            int id = Enrol(site, cName);
+            int id = Site.AddUser(Site.Unique("s"), "pw", "STUDENT");
+            string page = site.Get("Teacher/AddStudentInClass?cName=" + cName);
+            // another teacher opens a class of his own meanwhile
+            var other = Teacher(out _);
+            other.Get("Teacher/AddStudentInClass?cName=" + NewClass(other));
+            site.Get(Site.Match(page, "href=\"/(Teacher/AddStudentClass3/" + id + ")\""));
             Assert.DoesNotContain("AddStudentClass3/" + id + "\"", site.Get("Teacher/AddStudentInClass?cName=" + cName));
             Assert.Contains("BlockStudent3/" + id + "\"", site.Get("Teacher/BlockStudent2?cName=" + cName));
         }
@@ -101,6 +108,8 @@ namespace TFS.Tests
             }
             string list = site.Get("Teacher/ViewAllQuiz");
             string form = site.Get(Site.Match(list, "(?s)" + q + "1<.*?href=\"/(Teacher/EditQuestion/\\d+)\""));
+            var other = Teacher(out _);
+            Assert.Equal(HttpStatusCode.NotFound, other.Client.PostAsync("Teacher/SaveEditQuestion", Site.Form(Hidden(form, ("question", "y")))).Result.StatusCode);
             list = site.Post("Teacher/SaveEditQuestion", Hidden(form, options.Append(("question", q + "x")).ToArray()));
             Assert.DoesNotContain(q + "1<", list);
             list = site.Get(Site.Match(list, "(?s)" + q + "x<.*?href=\"/(Teacher/DeleteQuestion/\\d+)\""));
@@ -119,6 +128,10 @@ namespace TFS.Tests
             string list = site.Get("Teacher/ViewAllAnnouncement");
             string form = site.Get(Site.Match(list, "(?s)" + text + "<.*?href=\"/(Teacher/EditAnnouncement/\\d+)\""));
             list = site.Post("Teacher/SaveEditAnnouncement", Hidden(form, ("Announcemnet", text + "x")));
+            // another teacher can neither change nor delete it
+            var other = Teacher(out _);
+            Assert.Equal(HttpStatusCode.NotFound, other.Client.PostAsync("Teacher/SaveEditAnnouncement", Site.Form(Hidden(form, ("Announcemnet", "y")))).Result.StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, other.Client.GetAsync(Site.Match(list, "(?s)" + text + "x<.*?href=\"/(Teacher/DeleteAnnouncement/\\d+)\"")).Result.StatusCode);
             Assert.Equal(id, Site.Scalar("SELECT teacherid FROM announcement NATURAL JOIN class WHERE announcemnet = $1 AND classname = $2 AND date IS NOT NULL", text + "x", cName));
             list = site.Get(Site.Match(list, "(?s)" + text + "x<.*?href=\"/(Teacher/DeleteAnnouncement/\\d+)\""));
             Assert.DoesNotContain(text, list);
@@ -143,10 +156,14 @@ namespace TFS.Tests
             string name = Site.Unique("a");
             // "no file chosen" in a browser sends an empty part: no attachment
             site.Post("Teacher/PostAssignment", Assignment(cName, name + "0", new byte[0], "application/octet-stream", ""));
-            site.Post("Teacher/PostAssignment", Assignment(cName, name, Encoding.UTF8.GetBytes("hw"), "text/plain", "hw.txt"));
+            var two = Assignment(cName, name, Encoding.UTF8.GetBytes("hw"), "text/plain", "hw.txt");
+            two.Add(Site.FilePart(Encoding.UTF8.GetBytes("hw2"), "text/plain", "hw2.txt"));
+            site.Post("Teacher/PostAssignment", two);
             int classId = (int)Site.Scalar("SELECT classid FROM class WHERE classname = $1", cName);
             Assert.Equal(1L, Site.Scalar("SELECT count(*) FROM teacherassignment WHERE assignmnetname = $1 AND classid = $2 AND teacherattachmnet IS NULL", name + "0", classId));
             object aId = Site.Scalar("SELECT asignmentid FROM teacherassignment WHERE assignmnetname = $1 AND classid = $2 AND teacherattachmnet = 'YES' AND duedate = '2030-01-31'", name, classId);
+            // both files of the same type are kept
+            Assert.Equal(2, Directory.GetFiles("/Assignment/Class-" + classId + "/Asignment-" + aId).Length);
             // the file is found where the student pages read assignment files
             var student = new Site();
             string studentName = Site.Unique("s");

@@ -54,6 +54,10 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             {
                 id = "C" + year + "E";
             }
+            else if (designation.Equals("Other Employe"))
+            {
+                id = "E" + year + "E";
+            }
 
 
             var lastName = SMDBEntities.Users.Where(x => x.NameID.Contains(id)).OrderBy(x => x.Id).ToList().LastOrDefault();
@@ -69,11 +73,16 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             #region password
             if (string.IsNullOrWhiteSpace(password))
             {
-                password = "1234";
-
+                ViewBag.Message = "Enter a password for the new user.";
+                return View("AddUser");
             }
-            user.Password = password;
+            user.Password = PasswordHash.Hash(password);
             #endregion
+            // the Teacher, Student, Clerk or Employee row below takes the id of its user, so the user is saved first
+            user.State = "ACTIVE";
+            user.Designation = designation.ToUpper();
+            SMDBEntities.Users.Add(user);
+            SMDBEntities.SaveChanges();
             #region dataAdding
             if (designation.Equals("Teacher"))
             {
@@ -140,9 +149,6 @@ namespace EADWebTeacherFacilitationSystem.Controllers
                 employee.Status = true;
                 SMDBEntities.Employees.Add(employee);
             }
-            user.State = "ACTIVE";
-            user.Designation = designation.ToUpper();
-            SMDBEntities.Users.Add(user);
             SMDBEntities.SaveChanges();
             #endregion
             #region  ImgSave
@@ -634,7 +640,6 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         [OutputCache(NoStore = true, Duration = 0, VaryByParam = "None")]
         public string putAttendence(DateTime date)
         {
-            TeacherAttendance attendence = new TeacherAttendance();
             List<string> values = new List<string>();
             string val = "";
             values = TempData["SecId"] as List<string>;
@@ -647,6 +652,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
                     values.Remove(s);
                 }
                 val = val + s;
+                TeacherAttendance attendence = new TeacherAttendance();
                 attendence.SubjectTeacherSectionID = int.Parse(s);
                 attendence.Attendance = "p";
                 attendence.LectureDateTime = date;
@@ -725,7 +731,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         public ActionResult Edit(User u)
         {
             TFSDataBaseEntities entities = new TFSDataBaseEntities();
-
+            u.Password = string.IsNullOrEmpty(u.Password) ? entities.Users.Where(x => x.Id == u.Id).Select(x => x.Password).First() : PasswordHash.Hash(u.Password);
             entities.Entry(u).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entities.SaveChanges();
 

@@ -10,7 +10,12 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 {
     public class StudentController : Controller
     {
-        public static StudentClassesClass clasInfo = new StudentClassesClass();
+        // the class the student opened last (StartClass), in the student's own session
+        public StudentClassesClass clasInfo
+        {
+            get { return Session["clasInfo"] as StudentClassesClass ?? new StudentClassesClass(); }
+            set { Session["clasInfo"] = value; }
+        }
         //
         // GET: /Student/
         public ActionResult Index()
@@ -102,7 +107,15 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             TFSDataBaseEntities DB = new TFSDataBaseEntities();
 
             u.Id = (int)Session["userID"];
-            DB.Entry(u).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
+            // the profile form changes the contact fields and, when one is given, the password
+            User U = DB.Users.Where(x => x.Id == u.Id).First();
+            U.EmailID = u.EmailID;
+            U.PhoneNo = u.PhoneNo;
+            U.Address = u.Address;
+            if (!string.IsNullOrEmpty(u.Password))
+            {
+                U.Password = PasswordHash.Hash(u.Password);
+            }
             DB.SaveChanges();
 
             return RedirectToAction("Index");
@@ -150,13 +163,21 @@ namespace EADWebTeacherFacilitationSystem.Controllers
                 Directory.CreateDirectory(Server.MapPath("~\\Assignment\\Class-" + ta.classID + "\\Asignment-" + ta.AsignmentID));
 
                 HttpPostedFileBase file = Request.Files[i]; //Uploaded file
-                string[] str = file.ContentType.Split('/');
-                string srnm = stuid + "." + str[1];
+                string ext = AttachmentExtension.FromContentType(file.ContentType);
+                if (ext.Length == 0)
+                {
+                    throw new HttpException(400, "Invalid content type");
+                }
+                string srnm = stuid + (i == 0 ? "" : "-" + i) + "." + ext;
                 // Get the complete folder path and store the file inside it.
                 file.SaveAs(Server.MapPath("~\\Assignment\\Class-" + ta.classID + "\\Asignment-" + ta.AsignmentID + "\\" + srnm));
 
             }
 
+            if (Request.UrlReferrer == null)
+            {
+                return RedirectToAction("AsignmentDetail", new { id = ta.AsignmentID });
+            }
             return Redirect(Request.UrlReferrer.ToString());
         }
 
@@ -164,6 +185,11 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         public ActionResult GetFile(int asID, int usID)
         {
           TFSDataBaseEntities DB = new TFSDataBaseEntities();
+            // the student's own file, or the one the teacher of the class put up
+            if (usID != (int)Session["userID"] && usID != clasInfo.TeacherID)
+            {
+                return new HttpStatusCodeResult(403);
+            }
 
             string[] files = Directory.GetFiles(Server.MapPath("~\\Assignment\\Class-" + clasInfo.ClassCode + "\\Asignment-" + asID), usID + ".*");
 
@@ -171,21 +197,24 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
             string path = files[0];
 
-            FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-            BinaryReader br = new BinaryReader(fs);
-            long numBytes = new FileInfo(path).Length;
-            byte[] fl = br.ReadBytes((int)numBytes);
-            return File(fl, "type", asID + ext);
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
+            using (BinaryReader br = new BinaryReader(fs))
+            {
+                long numBytes = new FileInfo(path).Length;
+                byte[] fl = br.ReadBytes((int)numBytes);
+                return File(fl, MimeMapping.GetMimeMapping(path), asID + ext);
+            }
         }
 
         //=============================================================
         //                   VIEW QUIZ
         //=============================================================            
-        public static int totalQuestion = 0;
-        public static int TotalcorrectAns = 0;
-        public static List<Quiz> qz = new List<Quiz>();
-        public static int counter = 0;
-        public static int totalSkipQuestion = 0;
+        // the quiz the student is taking, in the student's own session
+        public int totalQuestion { get { return (int)(Session["totalQuestion"] ?? 0); } set { Session["totalQuestion"] = value; } }
+        public int TotalcorrectAns { get { return (int)(Session["TotalcorrectAns"] ?? 0); } set { Session["TotalcorrectAns"] = value; } }
+        public List<Quiz> qz { get { return Session["qz"] as List<Quiz> ?? new List<Quiz>(); } set { Session["qz"] = value; } }
+        public int counter { get { return (int)(Session["counter"] ?? 0); } set { Session["counter"] = value; } }
+        public int totalSkipQuestion { get { return (int)(Session["totalSkipQuestion"] ?? 0); } set { Session["totalSkipQuestion"] = value; } }
         
 
         public ActionResult StartQuiz(int queID)
@@ -194,6 +223,10 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
             qz = DB.Quizs.Where(x => x.quizID == queID).ToList();
             totalQuestion = qz.Count;
+            // a quiz left midway starts again from its first question
+            counter = 0;
+            TotalcorrectAns = 0;
+            totalSkipQuestion = 0;
 
             if (counter < totalQuestion)
             {

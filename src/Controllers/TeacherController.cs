@@ -17,8 +17,9 @@ namespace EADWebTeacherFacilitationSystem.Controllers
     public class TeacherController : Controller
     {
         // GET: Teacher
-        public static String className;
-        public static int classID = -1;
+        // the class the teacher works on (AddStudentInClass, BlockStudent2, ActivateStudent2), in the teacher's own session
+        public String className { get { return Session["className"] as String; } set { Session["className"] = value; } }
+        public int classID { get { return (int)(Session["classID"] ?? -1); } set { Session["classID"] = value; } }
 
         public ActionResult Index()
         {
@@ -70,7 +71,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             User newUser = new User();
 
             newUser.NameID = name;
-            newUser.Password = password;
+            newUser.Password = PasswordHash.Hash(password);
             newUser.Designation = "STUDENT";
             newUser.EmailID = email;
             newUser.PhoneNo = phone;
@@ -215,8 +216,14 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         public ActionResult SaveEditAnnouncement(Announcement a)
         {
             TFSDataBaseEntities aDB = new TFSDataBaseEntities();
-
-            aDB.Entry(a).State = EntityState.Modified;
+            int teacherID = ((int)Session["userID"]);
+            // only the text of the teacher's own announcement changes
+            Announcement announcement = aDB.Announcements.FirstOrDefault(x => x.AnnouncementID == a.AnnouncementID && x.teacherID == teacherID);
+            if (announcement == null)
+            {
+                return HttpNotFound();
+            }
+            announcement.Announcemnet = a.Announcemnet;
             aDB.SaveChanges();
             return View("ViewAllAnnouncement", aDB.Announcements.ToList());
 
@@ -226,7 +233,12 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         {
             TFSDataBaseEntities aDB = new TFSDataBaseEntities();
 
-            Announcement announcement = aDB.Announcements.First(it => it.AnnouncementID == id);
+            int teacherID = ((int)Session["userID"]);
+            Announcement announcement = aDB.Announcements.FirstOrDefault(it => it.AnnouncementID == id && it.teacherID == teacherID);
+            if (announcement == null)
+            {
+                return HttpNotFound();
+            }
             aDB.Announcements.Remove(announcement);
             aDB.SaveChanges();
             return View("ViewAllAnnouncement", aDB.Announcements.ToList());
@@ -244,7 +256,14 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         public ActionResult SaveEditQuestion(Quiz q)
         {
             TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
-
+            int teacherID = ((int)Session["userID"]);
+            // only a question of the teacher's own class changes, and it stays in that class
+            int? storedClassID = tfsDataBaseEntities.Quizs.Where(x => x.questionID == q.questionID).Select(x => (int?)x.classID).FirstOrDefault();
+            if (!tfsDataBaseEntities.Classes.Any(x => x.ClassID == storedClassID && x.TeacherID == teacherID))
+            {
+                return HttpNotFound();
+            }
+            q.classID = storedClassID.Value;
             tfsDataBaseEntities.Entry(q).State = EntityState.Modified;
             tfsDataBaseEntities.SaveChanges();
             return View("ViewAllQuiz", tfsDataBaseEntities.Quizs.ToList());
@@ -255,7 +274,12 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         {
             TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
 
+            int teacherID = ((int)Session["userID"]);
             Quiz quiz = tfsDataBaseEntities.Quizs.Where(q => q.questionID == id).FirstOrDefault();
+            if (quiz == null || !tfsDataBaseEntities.Classes.Any(x => x.ClassID == quiz.classID && x.TeacherID == teacherID))
+            {
+                return HttpNotFound();
+            }
             tfsDataBaseEntities.Quizs.Remove(quiz);
             tfsDataBaseEntities.SaveChanges();
             return View("ViewAllQuiz", tfsDataBaseEntities.Quizs.ToList());
@@ -344,25 +368,18 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
                 HttpPostedFileBase file = Request.Files[i];
                 String contentType = file.ContentType;
-                String[] typeParts = contentType.Split('/');
-                String extension = ExtensionFromSubtype(typeParts[1]);
+                String extension = AttachmentExtension.FromContentType(contentType);
                 if (extension.Length == 0)
                 {
                     throw new HttpException(400, "Invalid content type");
                 }
-                String fileName = teacherID + "." + extension;
+                String fileName = teacherID + (i == 0 ? "" : "-" + i) + "." + extension;
 
                 file.SaveAs(Server.MapPath("~\\Assignment\\Class-" + ta.classID.ToString() + "\\Asignment-" + ta.AsignmentID.ToString() + "\\" + fileName));
             }
 
             return RedirectToAction("Index");
 
-        }
-
-        private static String ExtensionFromSubtype(String subtype)
-        {
-            String token = subtype.Split(';')[0].Trim();
-            return new String(token.Where(ch => (ch >= 'a' && ch <= 'z') || (ch >= 'A' && ch <= 'Z') || (ch >= '0' && ch <= '9') || ch == '-' || ch == '+' || ch == '.').ToArray()).Trim('.');
         }
 
         public ActionResult AddStudentClass3(int id)

@@ -39,7 +39,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             var ent = new TFSDataBaseEntities();
             User user = null;
 
-            user = ent.Users.FirstOrDefault(x => x.NameID == uName && x.Password == password);
+            user = ent.Users.Where(x => x.NameID == uName).ToList().FirstOrDefault(x => PasswordHash.Verify(password, x.Password));
 
             if (user != null)
             {

@@ -54,7 +54,9 @@ namespace EADWebTeacherFacilitationSystem.Models
             modelBuilder.Entity<UserQualification>().HasKey(x => x.DegreeId);
             modelBuilder.Entity<Subject>().HasKey(x => new { x.SubjectId, x.SubjectLevel });
 
-            // tables and columns in lower case; int keys are identity columns, whatever the code sets before Add
+            // tables and columns in lower case; int keys are identity columns, whatever the code sets before Add,
+            // but for a Teacher, Student, Clerk or Employee row, which takes the id of its user (AdminController.AddNewUser)
+            var userIdKeys = new[] { typeof(Teacher), typeof(Student), typeof(Clerk), typeof(Employee) };
             foreach (var entity in modelBuilder.Model.GetEntityTypes())
             {
                 entity.SetTableName(entity.ClrType.Name.ToLower());
@@ -63,7 +65,11 @@ namespace EADWebTeacherFacilitationSystem.Models
                     property.SetColumnName(property.Name.ToLower());
                 }
                 var key = entity.FindPrimaryKey().Properties;
-                if (key.Count == 1 && key[0].ClrType == typeof(int))
+                if (userIdKeys.Contains(entity.ClrType))
+                {
+                    key[0].ValueGenerated = ValueGenerated.Never;
+                }
+                else if (key.Count == 1 && key[0].ClrType == typeof(int))
                 {
                     key[0].ValueGenerated = ValueGenerated.OnAdd;
                     key[0].SetBeforeSaveBehavior(PropertySaveBehavior.Ignore);

@@ -23,7 +23,7 @@ namespace EADWebTeacherFacilitationSystem.Models
         {
             TFSDataBaseEntities ent = new TFSDataBaseEntities();
 
-            StudentClass studentClass = new StudentClass();
+            StudentClass studentClass = ent.StudentClasses.First(x => x.StudentID == id);
             ent.Entry(studentClass).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             ent.SaveChanges();
 
