@@ -13,7 +13,7 @@ namespace EADWebTeacherFacilitationSystem.Models
             {
                 random.GetBytes(salt);
             }
-            return Hash(password, salt, 10000);
+            return 10000 + "." + Convert.ToBase64String(salt) + "." + Convert.ToBase64String(Derive(password, salt, 10000));
         }
 
         public static bool Verify(string password, string stored)
@@ -24,7 +24,7 @@ namespace EADWebTeacherFacilitationSystem.Models
                 return false;
             }
             byte[] expected = Convert.FromBase64String(parts[2]);
-            byte[] actual = Convert.FromBase64String(Hash(password, Convert.FromBase64String(parts[1]), int.Parse(parts[0])).Split('.')[2]);
+            byte[] actual = Derive(password, Convert.FromBase64String(parts[1]), int.Parse(parts[0]));
             int difference = expected.Length ^ actual.Length;
             for (int i = 0; i < expected.Length && i < actual.Length; i++)
             {
@@ -33,11 +33,11 @@ namespace EADWebTeacherFacilitationSystem.Models
             return difference == 0;
         }
 
-        static string Hash(string password, byte[] salt, int iterations)
+        static byte[] Derive(string password, byte[] salt, int iterations)
         {
             using (Rfc2898DeriveBytes pbkdf2 = new Rfc2898DeriveBytes(password ?? "", salt, iterations, HashAlgorithmName.SHA256))
             {
-                return iterations + "." + Convert.ToBase64String(salt) + "." + Convert.ToBase64String(pbkdf2.GetBytes(32));
+                return pbkdf2.GetBytes(32);
             }
         }
     }
