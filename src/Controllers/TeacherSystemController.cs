@@ -33,13 +33,9 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         {
             ViewBag.InvalidLogin = 0;
 
-            var uName = inputName;
-            var password = inputPassword;
-
             var ent = new TFSDataBaseEntities();
-            User user = null;
 
-            user = ent.Users.Where(x => x.NameID == uName).ToList().FirstOrDefault(x => PasswordHash.Verify(password, x.Password));
+            User user = ent.Users.Where(x => x.NameID == inputName).ToList().FirstOrDefault(x => PasswordHash.Verify(inputPassword, x.Password));
 
             if (user != null)
             {
