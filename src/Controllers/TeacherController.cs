@@ -36,12 +36,9 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
         public ActionResult AddQuestion(Quiz q,String cName)
         {
-            String className = cName;
-
-
             TFSDataBaseEntities teacherDBEntities = new TFSDataBaseEntities();
             int teacherID = ((int)Session["userID"]);
-            q.classID = teacherDBEntities.Classes.Where(x => (x.TeacherID == teacherID)).Where(x => (x.ClassName == className)).Select(x => x.ClassID).First();
+            q.classID = teacherDBEntities.Classes.Where(x => (x.TeacherID == teacherID)).Where(x => (x.ClassName == cName)).Select(x => x.ClassID).First();
 
             teacherDBEntities.Quizs.Add(q);
             teacherDBEntities.SaveChanges();
@@ -52,7 +49,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         {
             TFSDataBaseEntities teacherDBEntities = new TFSDataBaseEntities();
 
-            List<Quiz> quiz = teacherDBEntities.Quizs.Select(x => x).ToList();
+            List<Quiz> quiz = teacherDBEntities.Quizs.ToList();
             return View(quiz);
         }
 
@@ -98,8 +95,8 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
             int cID = tfsDataBaseEntities.Classes.Where(x => x.TeacherID == id).Where(x => x.ClassName == cName).Select(x => x.ClassID).First();
 
-            List<int> students2 = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == cID).Where(x => x.Status == "BLOCK").Select(x => x.StudentID).ToList();
-            foreach (var stu in students2)
+            List<int> studentIDs = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == cID).Where(x => x.Status == "BLOCK").Select(x => x.StudentID).ToList();
+            foreach (var stu in studentIDs)
             {
                 students.Add(tfsDataBaseEntities.Users.Where(x => x.Id == stu).First());
 
@@ -117,10 +114,10 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
             int classID = tfsDataBaseEntities.Classes.Where(x => (x.ClassName == className)).Where(x => x.TeacherID == teacherID).Select(x => x.ClassID).First();
 
-            StudentClass stu3 = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == classID).Where(x => x.StudentID == id).First();
+            StudentClass studentClass = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == classID).Where(x => x.StudentID == id).First();
 
-            stu3.Status = "ACTIVE";
-            tfsDataBaseEntities.Entry(stu3).State = EntityState.Modified;
+            studentClass.Status = "ACTIVE";
+            tfsDataBaseEntities.Entry(studentClass).State = EntityState.Modified;
             tfsDataBaseEntities.SaveChanges();
 
             return RedirectToAction("ActivateStudent2", new { cName = className });
@@ -137,8 +134,8 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
             int cID = tfsDataBaseEntities.Classes.Where(x => x.TeacherID == id).Where(x => x.ClassName == cName).Select(x => x.ClassID).First();
 
-            List<int> students2 = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == cID).Where(x => x.Status == "ACTIVE").Select(x => x.StudentID).ToList();
-            foreach (var stu in students2)
+            List<int> studentIDs = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == cID).Where(x => x.Status == "ACTIVE").Select(x => x.StudentID).ToList();
+            foreach (var stu in studentIDs)
             {
                 students.Add(tfsDataBaseEntities.Users.Where(x => x.Id == stu).First());
 
@@ -156,10 +153,10 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
             int classID = tfsDataBaseEntities.Classes.Where(x => (x.ClassName == className)).Where(x => x.TeacherID == teacherID).Select(x => x.ClassID).First();
 
-            StudentClass stu3 = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == classID).Where(x => x.StudentID == id).First();
+            StudentClass studentClass = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == classID).Where(x => x.StudentID == id).First();
 
-            stu3.Status = "BLOCK";
-            tfsDataBaseEntities.Entry(stu3).State = EntityState.Modified;
+            studentClass.Status = "BLOCK";
+            tfsDataBaseEntities.Entry(studentClass).State = EntityState.Modified;
             tfsDataBaseEntities.SaveChanges();
 
             return RedirectToAction("BlockStudent2", new { cName = className });
@@ -187,10 +184,9 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
         public ActionResult AddAnnouncement(Announcement a, string cName)
         {
-            String className = cName;
             TFSDataBaseEntities aDB = new TFSDataBaseEntities();
             int teacherID = ((int)Session["userID"]);
-            a.ClassID = aDB.Classes.Where(x => (x.TeacherID == teacherID)).Where(x => (x.ClassName == className)).Select(x => x.ClassID).First();
+            a.ClassID = aDB.Classes.Where(x => (x.TeacherID == teacherID)).Where(x => (x.ClassName == cName)).Select(x => x.ClassID).First();
             a.date = DateTime.Now;
 
             a.teacherID = teacherID;
@@ -314,19 +310,18 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         public ActionResult AddStudentInClass(String cName)
         {
             TFSDataBaseEntities tfsDataBaseEntities = new TFSDataBaseEntities();
-            int id1 = ((int)Session["userID"]);
+            int teacherID = ((int)Session["userID"]);
             className = cName;
-            classID = tfsDataBaseEntities.Classes.Where(x => (x.ClassName == cName)).Where(x => x.TeacherID == id1).Select(x => x.ClassID).FirstOrDefault();
+            classID = tfsDataBaseEntities.Classes.Where(x => (x.ClassName == cName)).Where(x => x.TeacherID == teacherID).Select(x => x.ClassID).FirstOrDefault();
 
 
-            List<User> students = new List<User>();
             List<int> studentids = tfsDataBaseEntities.StudentClasses.Where(x => x.ClassID == classID).Select(x => x.StudentID).ToList();
 
-            List<User> temp = tfsDataBaseEntities.Users.Where(x => x.Designation == "STUDENT").ToList();
+            List<User> students = tfsDataBaseEntities.Users.Where(x => x.Designation == "STUDENT").ToList();
 
-            temp.RemoveAll(u => studentids.Contains(u.Id));
+            students.RemoveAll(u => studentids.Contains(u.Id));
 
-            return View(temp);
+            return View(students);
         }
 
 
@@ -342,12 +337,9 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         public ActionResult PostAssignment(teacherAssignment ta, String cName)
         {
 
-            String className = cName;
-
-
             TFSDataBaseEntities teacherDBEntities = new TFSDataBaseEntities();
             int teacherID = ((int)Session["userID"]);
-            ta.classID = teacherDBEntities.Classes.Where(x => (x.TeacherID == teacherID)).Where(x => (x.ClassName == className)).Select(x => x.ClassID).First();
+            ta.classID = teacherDBEntities.Classes.Where(x => (x.TeacherID == teacherID)).Where(x => (x.ClassName == cName)).Select(x => x.ClassID).First();
 
 
             ta.AnnouncedDate = DateTime.Now;
@@ -393,7 +385,6 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
             tfsDataBaseEntities.StudentClasses.Add(stu);
             tfsDataBaseEntities.SaveChanges();
-            List<User> temp = tfsDataBaseEntities.Users.Where(x => x.Designation.Equals("STUDENT")).ToList();
 
 
 
