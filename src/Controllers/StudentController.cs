@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Web;
 using System.Web.Mvc;
 
@@ -30,18 +31,18 @@ namespace EADWebTeacherFacilitationSystem.Controllers
                          where ((x.StudentID == id) && (x.Status == "ACTIVE"))
                          select x.ClassID; //this will find all of those classes for student where he is active.
 
-            List<int> sClassName = new List<int>();            
+            List<int> sClassID = new List<int>();            
 
             if (SClass != null)
             {
-                sClassName = SClass.ToList();
+                sClassID = SClass.ToList();
             }
 
                
             
             //CODE FOR FINDING CLASSES AGAINST ClassID OF THE stduent and then StudentClassesClass
             List<StudentClassesClass> stClasses = new List<StudentClassesClass>(); 
-            foreach (int cID in sClassName)
+            foreach (int cID in sClassID)
             {
                 List<Class> clas = (from x in db.Classes
                                         where ((x.ClassID == cID))
@@ -85,7 +86,6 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         public ActionResult ViewAllAnnouncement()
         {
             TFSDataBaseEntities DB = new TFSDataBaseEntities();
-            var ci = clasInfo.ClassCode;
             List<Announcement> ann = DB.Announcements.Where(x => x.ClassID == clasInfo.ClassCode).ToList();
             ann.Reverse();      //List will be in reverse order first the last added will be the first
             return View(ann);
@@ -188,7 +188,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             // the student's own file, or the one the teacher of the class put up
             if (usID != (int)Session["userID"] && usID != clasInfo.TeacherID)
             {
-                return new HttpStatusCodeResult(403);
+                return new HttpStatusCodeResult(HttpStatusCode.Forbidden);
             }
 
             string[] files = Directory.GetFiles(Server.MapPath("~\\Assignment\\Class-" + clasInfo.ClassCode + "\\Asignment-" + asID), usID + ".*");
@@ -316,10 +316,10 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
             List<QuizStudent> Qs = new List<QuizStudent>();
 
-            foreach (int cID in qzid)
+            foreach (int qID in qzid)
             {
                 Qs.AddRange((from x in db.QuizStudents
-                             where x.StudentID == stuID && x.QuizID == cID
+                             where x.StudentID == stuID && x.QuizID == qID
                              orderby x.QuizID
                              select x).ToList());
             }
