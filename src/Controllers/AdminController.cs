@@ -60,10 +60,10 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             }
 
 
-            var lastName = SMDBEntities.Users.Where(x => x.NameID.Contains(id)).OrderBy(x => x.Id).ToList().LastOrDefault();
-            if (lastName != null)
+            var lastUser = SMDBEntities.Users.Where(x => x.NameID.Contains(id)).OrderBy(x => x.Id).ToList().LastOrDefault();
+            if (lastUser != null)
             {
-                no = int.Parse(lastName.NameID.Substring(6));
+                no = int.Parse(lastUser.NameID.Substring(id.Length));
 
             }
             no++;
@@ -352,8 +352,8 @@ namespace EADWebTeacherFacilitationSystem.Controllers
         {
             foreach(string key in Request.Params.AllKeys)
             {
-                bool word = int.TryParse(key, out int number);
-                if (!word)
+                bool isNumber = int.TryParse(key, out int number);
+                if (!isNumber)
                 {
                     break;
                 }
@@ -469,8 +469,8 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             }
             foreach (string key in Request.Params.AllKeys)
             {
-                bool word = int.TryParse(key, out int number);
-                if (!word)
+                bool isNumber = int.TryParse(key, out int number);
+                if (!isNumber)
                 {
                     break;
                 }
@@ -543,7 +543,6 @@ namespace EADWebTeacherFacilitationSystem.Controllers
           
               
             TempData["SecId"] = values;
-            var myIntList = values.Select(s => int.Parse(s)).ToList();
             var oldAttendence =  dbEntity.TeacherAttendances.OrderByDescending(n => n.LectureDateTime);
             ViewBag.oldAttendence = oldAttendence;
             return View();
@@ -575,12 +574,10 @@ namespace EADWebTeacherFacilitationSystem.Controllers
                     }
                 }
             }
-            var myIntList = tempList.Select(s => int.Parse(s)).ToList();
 
             IQueryable<TeacherAttendance> edit = dbEntity.TeacherAttendances.Where(n => n.LectureDateTime == d);
            
             ViewBag.edit = edit;
-           IQueryable<int?> SubjectTeacherSectionId = dbEntity.TeacherAttendances.Where(n => n.LectureDateTime == d).Select(n => n.SubjectTeacherSectionID);
             TempData["subjectTeacherSectionId"] = tempList;
             TempData["id"] = tempList;
             ViewBag.subject = subject;
@@ -614,8 +611,8 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             }
             foreach (string key in Request.Params.AllKeys)
             {
-                bool word = int.TryParse(key, out int number);
-                if (!word)
+                bool isNumber = int.TryParse(key, out int number);
+                if (!isNumber)
                 {
                     break;
                 }
@@ -682,16 +679,16 @@ namespace EADWebTeacherFacilitationSystem.Controllers
             string[] data = ids.Split(',');
             foreach (string s in data)
             {
-                foreach (SubjectSectionTeacher StudentSection in dbEntity.SubjectSectionTeachers)
+                foreach (SubjectSectionTeacher sectionTeacher in dbEntity.SubjectSectionTeachers)
                 {
-                    if (StudentSection.TeacherID.Equals(s))
+                    if (sectionTeacher.TeacherID.Equals(s))
                     {
-                        TeacherAttendance teacher = new TeacherAttendance();
-                        teacher.Attendance = "P";
-                        teacher.SubjectTeacherSectionID = StudentSection.SubjectSectionID;
-                        teacher.TeacherAttendanceID = Id++;
-                        teacher.LectureDateTime = date;
-                        dbEntity.TeacherAttendances.Add(teacher);
+                        TeacherAttendance attendence = new TeacherAttendance();
+                        attendence.Attendance = "P";
+                        attendence.SubjectTeacherSectionID = sectionTeacher.SubjectSectionID;
+                        attendence.TeacherAttendanceID = Id++;
+                        attendence.LectureDateTime = date;
+                        dbEntity.TeacherAttendances.Add(attendence);
                     }
                 }
 
@@ -812,20 +809,20 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
         public JsonResult CheckUserName() ////AddUser Valid Check
         {
-            bool flag = false;
+            bool taken = false;
             string UserName = Request["UserName"];
 
             TFSDataBaseEntities entities = new TFSDataBaseEntities();
             var data = entities.Users.Where(x => x.NameID == UserName).Select(x => x.NameID).FirstOrDefault();
             if ((data != null) || string.IsNullOrWhiteSpace(UserName))
             {
-                flag = true;
+                taken = true;
             }
             else
             {
-                flag = false;
+                taken = false;
             }
-            return Json(flag, JsonRequestBehavior.AllowGet);
+            return Json(taken, JsonRequestBehavior.AllowGet);
         }
     }
 }
