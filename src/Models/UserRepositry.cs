@@ -13,11 +13,6 @@ namespace EADWebTeacherFacilitationSystem.Models
             studentClass.StudentID = id;
             ent.StudentClasses.Add(studentClass);
             ent.SaveChanges();
-
-            var studentCount = ent.Users
-                    .Where(x => x.Designation.Equals("STUDENT"))
-                    .ToList();
-
         }
         public void OnUpdate(int id)
         {
@@ -26,10 +21,6 @@ namespace EADWebTeacherFacilitationSystem.Models
             StudentClass studentClass = ent.StudentClasses.First(x => x.StudentID == id);
             ent.Entry(studentClass).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             ent.SaveChanges();
-
-            var studentCount = ent.Users
-                    .Where(x => x.Designation.Equals("STUDENT"))
-                    .ToList();
         }
     }
 }
