@@ -15,5 +15,17 @@ namespace EADWebTeacherFacilitationSystem
             string type = (contentType ?? "").Split(';')[0].Trim();
             return Allowed.FirstOrDefault(x => MimeMapping.GetMimeMapping("file." + x).Equals(type, StringComparison.OrdinalIgnoreCase)) ?? "";
         }
+
+        // the name of a user's i-th uploaded file in an assignment folder, {id}.{ext} then {id}-{i}.{ext}
+        // (Student/GetFile finds the first by {id}.*); a type without an allowed extension is refused with 400
+        public static string FileName(int userID, int i, string contentType)
+        {
+            string extension = FromContentType(contentType);
+            if (extension.Length == 0)
+            {
+                throw new HttpException(400, "Invalid content type");
+            }
+            return userID + (i == 0 ? "" : "-" + i) + "." + extension;
+        }
     }
 }

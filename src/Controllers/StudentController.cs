@@ -163,12 +163,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
                 Directory.CreateDirectory(Server.MapPath("~\\Assignment\\Class-" + ta.classID + "\\Asignment-" + ta.AsignmentID));
 
                 HttpPostedFileBase file = Request.Files[i]; //Uploaded file
-                string ext = AttachmentExtension.FromContentType(file.ContentType);
-                if (ext.Length == 0)
-                {
-                    throw new HttpException(400, "Invalid content type");
-                }
-                string srnm = stuid + (i == 0 ? "" : "-" + i) + "." + ext;
+                string srnm = AttachmentExtension.FileName(stuid, i, file.ContentType);
                 // Get the complete folder path and store the file inside it.
                 file.SaveAs(Server.MapPath("~\\Assignment\\Class-" + ta.classID + "\\Asignment-" + ta.AsignmentID + "\\" + srnm));
 

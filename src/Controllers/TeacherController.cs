@@ -360,12 +360,7 @@ namespace EADWebTeacherFacilitationSystem.Controllers
 
                 HttpPostedFileBase file = Request.Files[i];
                 String contentType = file.ContentType;
-                String extension = AttachmentExtension.FromContentType(contentType);
-                if (extension.Length == 0)
-                {
-                    throw new HttpException(400, "Invalid content type");
-                }
-                String fileName = teacherID + (i == 0 ? "" : "-" + i) + "." + extension;
+                String fileName = AttachmentExtension.FileName(teacherID, i, contentType);
 
                 file.SaveAs(Server.MapPath("~\\Assignment\\Class-" + ta.classID.ToString() + "\\Asignment-" + ta.AsignmentID.ToString() + "\\" + fileName));
             }
