@@ -44,6 +44,19 @@ namespace EADWebTeacherFacilitationSystem.Models
                 o => o.EnableRetryOnFailure());
         }
 
+        // EF6 tracked an added row by a temporary key, whatever id the code set (AdminController.putAttendence sets 21 or 31 on
+        // every row): a saved row is let go, so the next one added with that id does not clash with the one the database numbered so
+        public override int SaveChanges(bool acceptAllChangesOnSuccess)
+        {
+            var added = ChangeTracker.Entries().Where(x => x.State == EntityState.Added).ToList();
+            int count = base.SaveChanges(acceptAllChangesOnSuccess);
+            foreach (var entry in added)
+            {
+                entry.State = EntityState.Detached;
+            }
+            return count;
+        }
+
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             modelBuilder.Entity<EventOfInstitute>().HasKey(x => x.EventId);
